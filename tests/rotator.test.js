@@ -13,13 +13,14 @@ const port = process.env.PORT || '8090';
 const url = `http://127.0.0.1:${port}/`;
 const interval = 400; // timerinterval of site/Default.aspx
 let server, browser, page;
+const sleep = ms => new Promise(r => setTimeout(r, ms));
 
 before(async () => {
   fs.mkdirSync(path.join(site, 'empty'), { recursive: true });
   server = spawn(path.join(root, 'example', 'run'), [site], { env: { ...process.env, PORT: port }, detached: true, stdio: 'inherit' });
-  for (let i = 0; ; i++) {
-    try { if ((await fetch(url)).ok) break; } catch (e) { if (i > 120) throw e; }
-    await new Promise(r => setTimeout(r, 500));
+  for (let i = 0; !(await fetch(url).then(r => r.ok, () => false)); i++) {
+    if (i > 120) throw new Error(`${url} did not answer`);
+    await sleep(500);
   }
   browser = await chromium.launch({ executablePath: '/usr/bin/chromium', args: ['--no-sandbox', '--disable-gpu', '--disable-quic',
     '--no-first-run', '--disable-background-networking', '--disable-component-update', '--disable-sync'] });
@@ -40,7 +41,6 @@ async function open(name) {
 const value = id => page.locator(`[id$="${id}"]`).evaluate(e => e.value);
 const src = () => page.locator('[id$="image"]').getAttribute('src');
 const showing = image => page.waitForFunction(s => document.querySelector('[id$="image"]').getAttribute('src') === s, image);
-const sleep = ms => new Promise(r => setTimeout(r, ms));
 
 test('1 render: buttons, hidden state and the first image from the markup', async () => {
   const { html, images } = await open('Default.aspx');
