@@ -266,10 +266,10 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var newImage;");
             builder.Append("\r");
-            // image.src comes back from the browser as a resolved URL, while the array holds the
-            // folder-relative path. So only the part after the last "/" is compared. Two files
-            // with the same name would look alike here.
-            builder.Append(" var imageSrc = extractFileName(image.src);");
+            // The src attribute holds the path as it was written, while image.src would come back
+            // as a resolved, percent-encoded URL. Only the part after the last "/" is compared. Two
+            // files with the same name would look alike here.
+            builder.Append(" var imageSrc = extractFileName(image.getAttribute(\"src\"));");
             builder.Append("\r");
             builder.Append(" for (x in aImages)");
             builder.Append("\r");
@@ -390,7 +390,7 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var newImage;");
             builder.Append("\r");
-            builder.Append(" var imageSrc = extractFileName(image.src);");
+            builder.Append(" var imageSrc = extractFileName(image.getAttribute(\"src\"));");
             builder.Append("\r");
             builder.Append(" for (x in aImages)");
             builder.Append("\r");
@@ -462,7 +462,7 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var newImage;");
             builder.Append("\r");
-            builder.Append(" var imageSrc = extractFileName(image.src);");
+            builder.Append(" var imageSrc = extractFileName(image.getAttribute(\"src\"));");
             builder.Append("\r");
             builder.Append(" for (x in aImages)");
             builder.Append("\r");
