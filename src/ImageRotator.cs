@@ -264,7 +264,8 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var ordinal = 0; ");
             builder.Append("\r");
-            builder.Append(" var newImage;");
+            // When no entry matches, as with an empty folder, the image keeps its own source.
+            builder.Append(" var newImage = image.getAttribute(\"src\");");
             builder.Append("\r");
             // The src attribute holds the path as it was written, while image.src would come back
             // as a resolved, percent-encoded URL. Only the part after the last "/" is compared. Two
@@ -388,7 +389,7 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var ordinal = 0;");
             builder.Append("\r");
-            builder.Append(" var newImage;");
+            builder.Append(" var newImage = image.getAttribute(\"src\");");
             builder.Append("\r");
             builder.Append(" var imageSrc = extractFileName(image.getAttribute(\"src\"));");
             builder.Append("\r");
@@ -460,7 +461,7 @@ namespace GarriTec
             builder.Append("\r");
             builder.Append(" var ordinal = 0;");
             builder.Append("\r");
-            builder.Append(" var newImage;");
+            builder.Append(" var newImage = image.getAttribute(\"src\");");
             builder.Append("\r");
             builder.Append(" var imageSrc = extractFileName(image.getAttribute(\"src\"));");
             builder.Append("\r");
