@@ -328,9 +328,9 @@ namespace GarriTec
         {
             StringBuilder builder = new StringBuilder();
             string root = String.Empty;
-            // Without an HttpContext, for example at design time, nothing is written and the
-            // script gets no aImages entries or ArrayLength.
-            if (Context != null)
+            // Without an HttpContext, for example at design time, or without a folder, nothing is
+            // written and the script gets no aImages entries or ArrayLength.
+            if (Context != null && imageFolder != "")
             {
                 // imageFolder is used twice: as a virtual path for MapPath here, and as the URL
                 // prefix of each entry below. It has to be valid both ways, and it is written
