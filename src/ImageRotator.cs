@@ -24,11 +24,11 @@ namespace GarriTec
 
         private  string _imageFolder = String.Empty;
         /// <summary>
-        /// A new GUID is made for each control instance and prefixes every element id, so two
-        /// rotators on one page do not share ids. It is not kept in ViewState, so the ids change on
-        /// every request.
+        /// A new GUID is made for each control instance and prefixes every element id and ends
+        /// every script function name, so two rotators on one page share neither. It is not kept in
+        /// ViewState, so the ids change on every request.
         /// </summary>
-        private string Prefix = Guid.NewGuid().ToString();
+        private string Prefix = Guid.NewGuid().ToString("N");
         #endregion
 
         #region Properties
@@ -224,7 +224,7 @@ namespace GarriTec
             output.Write(" <script type=\"text/javascript\">");
             //setTimeout start function that runs the 
             //continuos rotating (if not stoped by the user)
-            output.Write("setTimeout('runTimer()'," + timerinterval.ToString() + ");");
+            output.Write("setTimeout('runTimer" + Prefix + "()'," + timerinterval.ToString() + ");");
             // Each of these functions gets its own copy of the image list from buildImageArray.
             // The list is read from disk once per function on every render.
             output.Write(this.Runtimer_Function());
@@ -252,7 +252,7 @@ namespace GarriTec
 
             #region This Function rotate the image elements
 
-            builder.Append(" function runTimer()");
+            builder.Append(" function runTimer" + Prefix + "()");
             builder.Append("\r");
             builder.Append(" {");
             builder.Append("\r");
@@ -308,7 +308,7 @@ namespace GarriTec
             builder.Append("\r");
             // The timer is only re-armed here. Once the state is 0 the chain stops, and only
             // ToggleTimer starts it again.
-            builder.Append(" setTimeout('runTimer()'," + timerinterval + ")");
+            builder.Append(" setTimeout('runTimer" + Prefix + "()'," + timerinterval + ")");
             builder.Append("\r");
             builder.Append(" }");
             builder.Append("\r");
@@ -369,7 +369,7 @@ namespace GarriTec
             #region This Function rotate the image elements
 
             builder.Append("\r");
-            builder.Append(" function Next()");
+            builder.Append(" function Next" + Prefix + "()");
             builder.Append("\r");
             builder.Append(" {");
             builder.Append("\r");
@@ -441,7 +441,7 @@ namespace GarriTec
             #region this function display the previous after the one displayed
 
             builder.Append("\r");
-            builder.Append(" function Previous()");
+            builder.Append(" function Previous" + Prefix + "()");
             builder.Append("\r");
             builder.Append(" {");
             builder.Append("\r");
@@ -516,7 +516,7 @@ namespace GarriTec
             #region This function will stop and star the rotate image process
 
             builder.Append("\r");
-            builder.Append(" function ToggleTimer()");
+            builder.Append(" function ToggleTimer" + Prefix + "()");
             builder.Append("\r");
             builder.Append(" {");
             builder.Append("\r");
@@ -534,7 +534,7 @@ namespace GarriTec
             builder.Append("\r");
             // Resuming has to start a new timeout, because runTimer stopped rescheduling itself
             // while the state was 0.
-            builder.Append(" setTimeout('runTimer()'," + timerinterval + ");");
+            builder.Append(" setTimeout('runTimer" + Prefix + "()'," + timerinterval + ");");
             builder.Append("\r");
             builder.Append(" }");
             builder.Append("\r");
@@ -588,8 +588,8 @@ namespace GarriTec
         #region Render Html on screen
 
         /// <summary>
-        /// Builds the button row, the hidden state field and the img. The onclick handlers call the
-        /// global script functions by name.
+        /// Builds the button row, the hidden state field and the img. The onclick handlers call this
+        /// instance's script functions by name.
         /// </summary>
         private string ControlElements()
         {
@@ -603,15 +603,15 @@ namespace GarriTec
             builder.Append("\r");
             // The toggle starts with the stop text, because the rotation is running when the page
             // loads.
-            builder.Append("<input id=\"" + Prefix + "Toggler\" type=\"button\" value=\"" + toggleStopText + "\" onclick=\"ToggleTimer()\" style=\"" + buttonStyle + "\" />");
+            builder.Append("<input id=\"" + Prefix + "Toggler\" type=\"button\" value=\"" + toggleStopText + "\" onclick=\"ToggleTimer" + Prefix + "()\" style=\"" + buttonStyle + "\" />");
             builder.Append("\r");
 
             //Button displaying and providing access to the previous image
-            builder.Append("<input id=\"" + Prefix + "previous\" type=\"button\" value=\"" + this.previousText + "\" onclick=\"Previous()\" style=\"" + this.buttonStyle + "\"/>"); 
+            builder.Append("<input id=\"" + Prefix + "previous\" type=\"button\" value=\"" + this.previousText + "\" onclick=\"Previous" + Prefix + "()\" style=\"" + this.buttonStyle + "\"/>"); 
             builder.Append("\r");
 
             //Button displaying and providing access to the next image
-            builder.Append("<input id=\"" + Prefix + "next\" type=\"button\" value=\"" + this.nextText + "\" onclick=\"Next()\" style=\"" + this.buttonStyle + "\"/>");
+            builder.Append("<input id=\"" + Prefix + "next\" type=\"button\" value=\"" + this.nextText + "\" onclick=\"Next" + Prefix + "()\" style=\"" + this.buttonStyle + "\"/>");
             builder.Append("\r");
             // A value of 1 means rotating. The id carries the prefix, but the name is the same for
             // every instance.
