@@ -224,7 +224,7 @@ namespace GarriTec
             output.Write(" <script type=\"text/javascript\">");
             //setTimeout start function that runs the 
             //continuos rotating (if not stoped by the user)
-            output.Write("setTimeout('runTimer" + Prefix + "()'," + timerinterval.ToString() + ");");
+            output.Write("var timer" + Prefix + " = setTimeout('runTimer" + Prefix + "()'," + timerinterval.ToString() + ");");
             // Each of these functions gets its own copy of the image list from buildImageArray.
             // The list is read from disk once per function on every render.
             output.Write(this.Runtimer_Function());
@@ -308,7 +308,7 @@ namespace GarriTec
             builder.Append("\r");
             // The timer is only re-armed here. Once the state is 0 the chain stops, and only
             // ToggleTimer starts it again.
-            builder.Append(" setTimeout('runTimer" + Prefix + "()'," + timerinterval + ")");
+            builder.Append(" timer" + Prefix + " = setTimeout('runTimer" + Prefix + "()'," + timerinterval + ")");
             builder.Append("\r");
             builder.Append(" }");
             builder.Append("\r");
@@ -533,8 +533,9 @@ namespace GarriTec
             builder.Append(" hdImageRotatorStat.value = 1;");
             builder.Append("\r");
             // Resuming has to start a new timeout, because runTimer stopped rescheduling itself
-            // while the state was 0.
-            builder.Append(" setTimeout('runTimer" + Prefix + "()'," + timerinterval + ");");
+            // while the state was 0. A timeout still pending from before the pause is cleared
+            // first, so only one chain runs.
+            builder.Append(" clearTimeout(timer" + Prefix + "); timer" + Prefix + " = setTimeout('runTimer" + Prefix + "()'," + timerinterval + ");");
             builder.Append("\r");
             builder.Append(" }");
             builder.Append("\r");
