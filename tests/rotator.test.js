@@ -40,7 +40,14 @@ async function open(name) {
 }
 const value = id => page.locator(`[id$="${id}"]`).evaluate(e => e.value);
 const src = () => page.locator('[id$="image"]').getAttribute('src');
+const srcs = () => page.locator('[id$="image"]').evaluateAll(l => l.map(e => e.getAttribute('src')));
 const showing = image => page.waitForFunction(s => document.querySelector('[id$="image"]').getAttribute('src') === s, image);
+// Waits for three steps of the rotation, back to the first image, and returns the ms they took.
+async function threeSteps(images) {
+  const start = Date.now();
+  for (const image of [images[1], images[2], images[0]]) await showing(image);
+  return Date.now() - start;
+}
 
 test('1 render: buttons, hidden state and the first image from the markup', async () => {
   const { html, images } = await open('Default.aspx');
@@ -55,10 +62,8 @@ test('1 render: buttons, hidden state and the first image from the markup', asyn
 });
 
 test('2 rotate: every interval to the next file, then back to the first', async () => {
-  const { images } = await open('Default.aspx');
-  const start = Date.now();
-  for (const image of [images[1], images[2], images[0]]) await showing(image);
-  const took = Date.now() - start;
+  const { images } = await open('Default.aspx'); // one of them has a space in its name
+  const took = await threeSteps(images);
   assert.ok(took > 2.5 * interval && took < 3 * interval + 500, `three steps took ${took} ms`);
 });
 
@@ -73,6 +78,10 @@ test('3 next: pauses and steps forward, wrapping from the last to the first', as
   assert.strictEqual(await value('hdImageRotatorStat'), '0');
   await sleep(2 * interval);
   assert.strictEqual(await src(), images[0]);
+  // Each rotator on a page drives its own elements.
+  await open('Several.aspx');
+  await page.locator('[id$="next"]').first().click();
+  assert.deepStrictEqual(await srcs(), [images[1], 'start.png', 'start.png']);
 });
 
 test('4 previous: pauses and steps back, wrapping from the first to the last', async () => {
@@ -95,11 +104,19 @@ test('5 start/stop: a pause holds the image, a resume moves it again', async () 
   assert.strictEqual(await value('Toggler'), 'Halt');
   assert.strictEqual(await value('hdImageRotatorStat'), '1');
   await showing(images[1]);
+  // A pause and a resume within one interval leave one timer running, not two.
+  await open('Default.aspx');
+  await page.click('[id$="Toggler"]');
+  await page.click('[id$="Toggler"]');
+  const took = await threeSteps(images);
+  assert.ok(took > 2.5 * interval, `three steps took ${took} ms`);
 });
 
 test('6 start image: an empty or unset folder, and a render without an HttpContext', async () => {
-  await open('Empty.aspx');
-  assert.deepStrictEqual(await page.locator('[id$="image"]').evaluateAll(l => l.map(e => e.getAttribute('src'))), ['start.png', 'start.png']);
+  await open('Several.aspx');
+  assert.deepStrictEqual((await srcs()).slice(1), ['start.png', 'start.png']);
+  await sleep(2 * interval);
+  assert.deepStrictEqual((await srcs()).slice(1), ['start.png', 'start.png']);
   const dll = path.join(root, 'src', 'bin', 'Debug', 'net48', 'ImageRotator.dll');
   const out = execFileSync('csharp', ['-r:System.Web.dll', `-r:${dll}`, '-e', 'var w = new System.IO.StringWriter(); ' +
     'new GarriTec.ImageRotator { imageFolder = "images", startImage = "start.png" }.RenderControl(new System.Web.UI.HtmlTextWriter(w)); ' +
