@@ -327,7 +327,6 @@ namespace GarriTec
         private string buildImageArray()
         {
             StringBuilder builder = new StringBuilder();
-            string root = String.Empty;
             // Without an HttpContext, for example at design time, or without a folder, nothing is
             // written and the script gets no aImages entries or ArrayLength.
             if (Context != null && imageFolder != "")
@@ -335,7 +334,7 @@ namespace GarriTec
                 // imageFolder is used twice: as a virtual path for MapPath here, and as the URL
                 // prefix of each entry below. It has to be valid both ways, and it is written
                 // without a trailing "/".
-                root = Context.Server.MapPath(imageFolder);
+                string root = Context.Server.MapPath(imageFolder);
 
                 // readfirstImagePathFileName takes files[0] from the same call. So the image shown
                 // first is the array's index 0, as long as the listing order stays the same
@@ -650,9 +649,8 @@ namespace GarriTec
         //read the first image in specified folder ("imagefolder").
         private string readfirstImagePathFileName()
         {
-            string root = String.Empty;
             // This needs a non-null Context. ControlElements only calls it after checking for one.
-            root = Context.Server.MapPath(imageFolder);
+            string root = Context.Server.MapPath(imageFolder);
             string[] files = Directory.GetFiles(root);
             // An empty folder falls back to the configured start image.
             if (files.Length == 0)
