@@ -224,7 +224,7 @@ namespace GarriTec
             output.Write(" <script type=\"text/javascript\">");
             //setTimeout start function that runs the 
             //continuos rotating (if not stoped by the user)
-            output.Write("var timer" + Prefix + " = setTimeout('runTimer" + Prefix + "()'," + timerinterval.ToString() + ");");
+            output.Write("var timer" + Prefix + " = setTimeout('runTimer" + Prefix + "()'," + timerinterval + ");");
             // Each of these functions gets its own copy of the image list from buildImageArray.
             // The list is read from disk once per function on every render.
             output.Write(this.Runtimer_Function());
@@ -348,8 +348,7 @@ namespace GarriTec
                     i = i + 1;
                 }
                 // Count minus one. With 3 files this gives 2. An empty folder gives -1.
-                int x = files.Length - 1;
-                builder.Append("var ArrayLength =" + x + ";");
+                builder.Append("var ArrayLength =" + (files.Length - 1) + ";");
                 builder.Append("\r");
             }
             return builder.ToString();
@@ -655,10 +654,9 @@ namespace GarriTec
             // An empty folder falls back to the configured start image.
             if (files.Length == 0)
                 return this.startImage;
-            string filepath = files[0];
             // The folder-relative URL, built the same way as the aImages entries, so runTimer's
             // file-name match finds it at index 0.
-            return (imageFolder + "/" + Path.GetFileName(filepath));
+            return (imageFolder + "/" + Path.GetFileName(files[0]));
         }
         
         #endregion
