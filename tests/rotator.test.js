@@ -1,4 +1,4 @@
-// The jobs of ../shared/JOBS.md, on tests/site served by example/run (ASP.NET on Mono behind
+// One test for each job of the control, on tests/site served by example/run (ASP.NET on Mono behind
 // nginx) and opened in Debian's Chromium.
 const { test, before, after } = require('node:test');
 const assert = require('node:assert');
